@@ -20,7 +20,10 @@ namespace MovieLayeredApp
             while ( choice )
             {
                 Console.WriteLine("\nMENU ( 1: Display Movies , 2: Add Movies , 3: Clear Movies  , 4: Search , 5: ConvertToCSV , 6: Exit ) : ");
-                int userChoice = Convert.ToInt32(Console.ReadLine());
+                String menuInput = Console.ReadLine();
+                if (menuInput == null)
+                    break;
+                int.TryParse(menuInput, out int userChoice);
 
                 switch (userChoice)
                 {
@@ -45,7 +48,11 @@ namespace MovieLayeredApp
                             Console.Write("Genre : ");
                             String genre = Console.ReadLine();
                             Console.Write("Year : ");
-                            int year = Convert.ToInt32(Console.ReadLine());
+                            if (!int.TryParse(Console.ReadLine(), out int year))
+                            {
+                                Console.WriteLine("Invalid input");
+                                break;
+                            }
                             movieService.AddMovies(name, genre, year);
                             movieService.SaveStore();
                             break;

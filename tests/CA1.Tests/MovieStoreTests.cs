@@ -39,7 +39,9 @@ public class MovieStoreTests : IDisposable
     [Fact]
     public void AddedMoviesAreKeptInUpperCaseAndFoundBySearch()
     {
-        string first = Run("2\nAvatar\nSci-fi\n2009\n2\nHeat\ncrime\n1995\n1\n6\n");
+        File.Delete(Path.Combine(_dir, "MovieStore.xml")); // first run: the store file is made on the first add
+        string first = Run("2\nBad\nyear\nsoon\n2\nAvatar\nSci-fi\n2009\n2\nHeat\ncrime\n1995\n1\n6\n");
+        Assert.Contains("Year : Invalid input", first);
         Assert.StartsWith("0 movies present in store", first);
         Assert.Contains("Movie 1: AVATAR SCI-FI 2009\nMovie 2: HEAT CRIME 1995\n", first);
 
@@ -62,7 +64,9 @@ public class MovieStoreTests : IDisposable
     [Fact]
     public void ConvertWaitsForAFullStoreThenWritesTheCsv()
     {
-        Assert.Contains("Add 5 more movies to convert it into CSV", Run("5\n6\n"));
+        string notFull = Run("x\n5\n"); // ends at the end of input, without 6
+        Assert.Contains("Invalid input", notFull);
+        Assert.Contains("Add 5 more movies to convert it into CSV", notFull);
         Assert.False(File.Exists(Path.Combine(_dir, "movie.csv")));
 
         string output = Run("2\na\nb\n1\n2\nc\nd\n2\n2\ne\nf\n3\n2\ng\nh\n4\n2\ni\nj\n5\n2\nk\nl\n6\n5\n9\n6\n");

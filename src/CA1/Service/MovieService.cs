@@ -36,6 +36,8 @@ namespace MovieLayeredApp.Service
 
         public void AddMovies(string name , string genre,int year)
         {
+            if (!File.Exists(filepath))
+                SaveStore();
             if (File.Exists(filepath))
             {
                 for (int i = 0; i < maxMovies; i++)
