@@ -60,7 +60,7 @@ namespace MovieLayeredApp
 
                     case 3:
                         {
-                            movieService.ClaerAll();
+                            movieService.ClearAll();
                             Console.WriteLine("MovieStore Cleared");
                             break;
                         }

@@ -72,7 +72,7 @@ namespace MovieLayeredApp.Service
             writer.Close();
         }
 
-        public void ClaerAll()
+        public void ClearAll()
         {
             for (int i = 0; i < movies.Length; i++)
             {
