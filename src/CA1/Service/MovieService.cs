@@ -44,8 +44,7 @@ namespace MovieLayeredApp.Service
                 {
                     if (movies[i] == null)
                     {
-                        Movie data = new Movie(name.ToUpper(), genre.ToUpper(), year);
-                        movies[i] = data;
+                        movies[i] = new Movie(name.ToUpper(), genre.ToUpper(), year);
                         break;
                     }
                 }
